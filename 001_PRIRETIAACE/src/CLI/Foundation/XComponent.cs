@@ -1,0 +1,6 @@
+namespace PRIRETIA.ACE.CLI.Foundation
+{
+    public class XComponent
+    {
+    }
+}

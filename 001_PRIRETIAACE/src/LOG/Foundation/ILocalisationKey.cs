@@ -1,0 +1,9 @@
+using System;
+
+namespace PRIRETIA.ACE.LOG.Foundation
+{
+    public interface ILocalisationKey
+    {
+        String defaultValue { get; }
+    }
+}

@@ -1,0 +1,4 @@
+namespace PRIRETIA.ACE.LOG.Foundation.Implementation
+{
+    internal delegate void QueueServerRoutine(object[] arguments);
+}
