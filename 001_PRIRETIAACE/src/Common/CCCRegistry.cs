@@ -61,16 +61,9 @@ namespace PRIRETIA.ACE.Common
 								{
 									string UserRegistry = (string)ValueFound;
 
-									if (8 == IntPtr.Size)
-									{
-										UserRegistry = UserRegistry.ToLower(CultureInfo.InvariantCulture);
-										if (!(UserRegistry.Contains(Software_Wow6432Node_Name)))
-										{
-											UserRegistry = UserRegistry.Replace(Software_Name.ToLower(CultureInfo.InvariantCulture), Software_Wow6432Node_Name.ToLower(CultureInfo.InvariantCulture));
-										}
-									}
 									// The entry's data names the key under the current user's hive
-									// that holds the value to delete.
+									// that holds the value to delete; that hive is not redirected,
+									// so the path is used as given.
 									RegistryKey Entry = Registry.CurrentUser.OpenSubKey(UserRegistry, true);
 									if (Entry != null)
 									{
