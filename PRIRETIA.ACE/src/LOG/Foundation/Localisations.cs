@@ -1,11 +1,11 @@
-using PRIRETIA.ACE.LOG.Foundation.Implementation;
+using System;
 
 namespace PRIRETIA.ACE.LOG.Foundation
 {
     /// <summary>
     /// Localisation service: hands out localisation caches and keys.
     /// </summary>
-    public abstract class Localisations : MBRO
+    public abstract class Localisations : MarshalByRefObject
     {
         public ILocalisationCache NewILocalisationCache()
         {

@@ -8,7 +8,7 @@ namespace PRIRETIA.ACE.LOG.Foundation.Implementation
         public String n;
         public String s;
         public String t;
-        public MBRO o;
+        public MarshalByRefObject o;
 
         #region override members
 

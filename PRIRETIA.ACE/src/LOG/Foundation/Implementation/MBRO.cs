@@ -1,8 +1,0 @@
-using System;
-
-namespace PRIRETIA.ACE.LOG.Foundation.Implementation
-{
-    public abstract class MBRO : MarshalByRefObject
-    {
-    }
-}
