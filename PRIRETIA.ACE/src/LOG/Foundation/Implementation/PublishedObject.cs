@@ -25,10 +25,10 @@ namespace PRIRETIA.ACE.LOG.Foundation.Implementation
         public override bool Equals(object obj)
         {
             // The cast throws for null or for any other type.
-            PublishedObject elemC = (PublishedObject)obj;
+            PublishedObject other = (PublishedObject)obj;
             // Names match regardless of case, but GetHashCode uses the exact-case hash, so names
             // that differ only in case can get different hashes.
-            return n.Equals(elemC.n, StringComparison.InvariantCultureIgnoreCase);
+            return n.Equals(other.n, StringComparison.InvariantCultureIgnoreCase);
         }
 
         #endregion
