@@ -42,8 +42,7 @@ namespace PRIRETIA.ACE.Common
 				RegistryKey RegistryKeyToModify = Registry.LocalMachine.OpenSubKey(SourceRemoveRoot);
 				if (null != RegistryKeyToModify)
 				{
-					string[] KeyNames = RegistryKeyToModify.GetValueNames();
-					foreach (string KeyName in KeyNames)
+					foreach (string KeyName in RegistryKeyToModify.GetValueNames())
 					{
 						if (RegistryValueKind.String == RegistryKeyToModify.GetValueKind(KeyName))
 						{
@@ -59,12 +58,10 @@ namespace PRIRETIA.ACE.Common
 								Object ValueFound = RegistryKeyToModify.GetValue(KeyName, NullValue);
 								if (ValueFound != NullValue)
 								{
-									string UserRegistry = (string)ValueFound;
-
 									// The entry's data names the key under the current user's hive
 									// that holds the value to delete; that hive is not redirected,
 									// so the path is used as given.
-									RegistryKey Entry = Registry.CurrentUser.OpenSubKey(UserRegistry, true);
+									RegistryKey Entry = Registry.CurrentUser.OpenSubKey((string)ValueFound, true);
 									if (Entry != null)
 									{
 										// Passing false means a value that is already gone is not
@@ -154,9 +151,7 @@ namespace PRIRETIA.ACE.Common
 						string SubKeyName = SubKeyNames[NameIx];
 						if ((null != SubKeyName) && (!SubKeyName.Equals(string.Empty)))
 						{
-							string NewSubKeyName = SubKeyPath + SubKeyName;
-							string NewSubDestinationKeyName = SubDestinationKeyPath + SubKeyName;
-							CloneOneRegistryKey(NewSubKeyName, NewSubDestinationKeyName, forceCopy);
+							CloneOneRegistryKey(SubKeyPath + SubKeyName, SubDestinationKeyPath + SubKeyName, forceCopy);
 						}
 					}
 				}
@@ -190,7 +185,6 @@ namespace PRIRETIA.ACE.Common
 			{
 				// No trailing backslash here; the fingerprint sits on the Default key itself.
 				string source = CCCRootRegistry + Default_KeyName;
-				string destination = CCCRootRegistry;
 				if (8 == IntPtr.Size)
 				{
 					source = source.ToLower(CultureInfo.InvariantCulture);
@@ -202,7 +196,7 @@ namespace PRIRETIA.ACE.Common
 				RegistryKey SourceRegistryKey = Registry.LocalMachine.OpenSubKey(source);
 				if (SourceRegistryKey != null)
 				{
-					RegistryKey DestinationRegistryKey = Registry.CurrentUser.CreateSubKey(destination);
+					RegistryKey DestinationRegistryKey = Registry.CurrentUser.CreateSubKey(CCCRootRegistry);
 					string DefaultFingerPrint = SourceRegistryKey.GetValue(FingerPrint_Name) as string;
 					if (DefaultFingerPrint != null)
 					{

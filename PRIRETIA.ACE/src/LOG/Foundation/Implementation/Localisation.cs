@@ -207,7 +207,7 @@ namespace PRIRETIA.ACE.LOG.Foundation.Implementation
 
         public sealed override String ToString()
         {
-            return _key.ToString();
+            return _key;
         }
 
         #endregion
