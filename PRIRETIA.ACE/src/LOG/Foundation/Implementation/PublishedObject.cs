@@ -19,15 +19,14 @@ namespace PRIRETIA.ACE.LOG.Foundation.Implementation
 
         public override int GetHashCode()
         {
-            return n.GetHashCode();
+            return StringComparer.InvariantCultureIgnoreCase.GetHashCode(n);
         }
 
         public override bool Equals(object obj)
         {
             // The cast throws for null or for any other type.
             PublishedObject other = (PublishedObject)obj;
-            // Names match regardless of case, but GetHashCode uses the exact-case hash, so names
-            // that differ only in case can get different hashes.
+            // Names match regardless of case, as GetHashCode hashes them.
             return n.Equals(other.n, StringComparison.InvariantCultureIgnoreCase);
         }
 
