@@ -200,9 +200,8 @@ namespace PRIRETIA.ACE.LOG.Foundation.Implementation
             {
                 return false;
             }
-            // This compares the key text with the other object as given, so a string equal to the
-            // key text counts as equal.
-            return _key.Equals(obj);
+            // A key with the same text, or a string equal to the key text, counts as equal.
+            return _key.Equals(obj is LocalisationKey ? obj.ToString() : obj);
         }
 
         public sealed override String ToString()
