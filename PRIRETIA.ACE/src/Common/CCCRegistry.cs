@@ -67,11 +67,13 @@ namespace PRIRETIA.ACE.Common
 										// Passing false means a value that is already gone is not
 										// an error.
 										Entry.DeleteValue(KeyParts[1], false);
+										Entry.Close();
 									}
 								}
 							}
 						}
 					}
+					RegistryKeyToModify.Close();
 				}
 			}
 			catch (ArgumentNullException)
@@ -133,6 +135,8 @@ namespace PRIRETIA.ACE.Common
 							}
 						}
 					}
+					DestinationRegistryKey.Close();
+					SourceRegistryKey.Close();
 
 					// Both paths get one trailing backslash so appending a subkey name always
 					// yields a valid child path, e.g. "a\b" plus "c" gives "a\b\c".
@@ -208,6 +212,8 @@ namespace PRIRETIA.ACE.Common
 							ForceCopy = true;
 						}
 					}
+					DestinationRegistryKey.Close();
+					SourceRegistryKey.Close();
 				}
 			}
 			catch (ArgumentNullException)
