@@ -131,7 +131,8 @@ namespace PRIRETIA.ACE.Common
 							Object ValueFound = DestinationRegistryKey.GetValue(ValueName, NullValue);
 							if (ValueFound == NullValue || forceCopy)
 							{
-								DestinationRegistryKey.SetValue(ValueName, SourceRegistryKey.GetValue(ValueName));
+								// Read unexpanded and written with its kind, so an expandable string stays one.
+								DestinationRegistryKey.SetValue(ValueName, SourceRegistryKey.GetValue(ValueName, null, RegistryValueOptions.DoNotExpandEnvironmentNames), SourceRegistryKey.GetValueKind(ValueName));
 							}
 						}
 					}
